@@ -1,0 +1,26 @@
+using System;
+using System.Web.Mvc;
+namespace ZenbeRia.Areas.HelpPage
+{
+    public class HelpPageAreaRegistration : AreaRegistration
+    {
+        public override string AreaName
+        {
+            get
+            {
+                return "HelpPage";
+            }
+        }
+
+        public override void RegisterArea(AreaRegistrationContext context)
+        {
+            context.MapRoute(
+                "HelpPage_Default",
+                "Help/{action}/{apiId}",
+                new { controller = "Help", action = "Index", apiId = UrlParameter.Optional });
+            
+
+            HelpPageConfig.Register(System.Web.Http.GlobalConfiguration.Configuration);
+        }
+    }
+}

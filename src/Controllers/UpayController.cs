@@ -1,0 +1,101 @@
+using ZenbeRia.Models;
+using Microsoft.AspNet.Identity;
+using Microsoft.AspNet.Identity.EntityFramework;
+using Microsoft.AspNet.Identity.Owin;
+using Microsoft.Owin.Security;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Web.Http;
+using static ZenbeRia.Models.MemberInfo;
+using static ZenbeRia.Models.UserDBModel;
+using Newtonsoft.Json;
+using System.Threading.Tasks;
+
+
+
+namespace ZenbeRia.Controllers
+{
+    
+    public class UpayController : ApiController
+    {
+        private ApplicationDbContext db = new ApplicationDbContext();
+        private static HttpClient client = new HttpClient();
+        [Route("api/TeltazoUpay/{CustIDNO}")]
+        public async Task<IHttpActionResult> Get([FromUri] string CustIDNO)
+        {
+            string branchcode = CustIDNO.Substring(0, 3);
+            DateTime reqDateTime = DateTime.Now;
+            var request = Request.Headers;
+           
+
+            try
+            {
+                HttpClient client = new HttpClient();
+                RoutingInfo routingInfo = db.RoutingInfos.Where(s => s.BranchCode == branchcode).FirstOrDefault();
+                client.BaseAddress = new Uri("http://" + routingInfo.Ip + "/");
+                HttpResponseMessage response = await client.GetAsync("api/TeltazoPayment?CustIDNO=" + CustIDNO);
+                response.EnsureSuccessStatusCode();
+                var jObject = Newtonsoft.Json.JsonConvert.DeserializeObject(response.Content.ReadAsStringAsync().Result);
+                
+                return Json(jObject);
+            }
+            catch (Exception ex)
+            {
+                return Json(ex);
+            }
+
+        }
+         [HttpPost]
+        [Route("api/TeltazoAppCollection")]
+        public async Task<IHttpActionResult> ParkData([FromBody] List<ParkApp_Data> value)
+        {
+
+            DateTime reqDateTime = DateTime.Now;
+            var request = Request.Headers;
+            string DeviceID = string.Empty;
+            string UserName = string.Empty;
+            string ApiInfo = "api/Collection";
+            if (request.Contains("DeviceID"))
+            {
+                DeviceID = request.GetValues("DeviceID").First();
+            }
+            if (request.Contains("UserName"))
+            {
+                UserName = request.GetValues("UserName").First();
+            }
+
+
+
+            try
+            {
+                if (value.Count == 0)
+                {
+                    return Json(0);
+                }
+                var client = new HttpClient();
+                var branchCode = value[0].BranchCode;
+                RoutingInfo routingInfo = db.RoutingInfos.Where(s => s.BranchCode == branchCode).FirstOrDefault();
+                client.BaseAddress = new Uri("http://" + routingInfo.Ip + "/");
+
+                HttpResponseMessage response = await client.PostAsJsonAsync("api/TeltazoPayment", value);
+                response.EnsureSuccessStatusCode();
+                string statusCode = response.Content.ReadAsStringAsync().Result;
+
+
+                ActivityLog.SaveActivityLog(ref db, new ActivityLog(reqDateTime, UserDBModel.ScreenAction.Post, DeviceID, UserName, "", ApiInfo, response.StatusCode.ToString(), client.BaseAddress.ToString(), DateTime.Now));
+                db.SaveChanges();
+                return Json(statusCode);
+            }
+            catch (Exception ex)
+            {
+
+                ActivityLog.SaveActivityLog(ref db, new ActivityLog(UserDBModel.ScreenAction.Get, DeviceID, UserName, ex.Message, ApiInfo, "", "".ToString()));
+                return Json(ex);
+            }
+
+        }
+    }
+}

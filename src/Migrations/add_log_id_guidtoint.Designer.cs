@@ -1,0 +1,28 @@
+namespace ZenbeRia.Migrations
+{
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.2.0-61023")]
+    public sealed partial class add_log_id_guidtoint : IMigrationMetadata
+    {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(add_log_id_guidtoint));
+        
+        string IMigrationMetadata.Id
+        {
+            get { return "202212140526579_add_log_id_guidtoint"; }
+        }
+        
+        string IMigrationMetadata.Source
+        {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target
+        {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}
