@@ -9,8 +9,9 @@ using System.Linq;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Web.Http;
-using static ZenbeRia.Models.MemberInfo;
-using static ZenbeRia.Models.UserDBModel;
+using ZenbeRia.Models.MemberInfo;
+using ZenbeRia.Models.UserDBModel;
+using UserDBModel = ZenbeRia.Models.UserDBModel;
 using Newtonsoft.Json;
 using System.Threading.Tasks;
 
@@ -194,7 +195,7 @@ namespace ZenbeRia.Controllers
             catch (Exception ex)
             {
 
-                ActivityLog.SaveActivityLog(ref db, new ActivityLog(UserDBModel.ScreenAction.Get, DeviceID, UserName, ex.Message, ApiInfo, "", "".ToString()));
+                ActivityLog.SaveActivityLog(ref db, new ActivityLog(UserDBModel.ScreenAction.Post, DeviceID, UserName, ex.Message, ApiInfo, "", "".ToString()));
 
                 return Json(ex);
             }

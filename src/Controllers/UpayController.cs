@@ -9,8 +9,9 @@ using System.Linq;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Web.Http;
-using static ZenbeRia.Models.MemberInfo;
-using static ZenbeRia.Models.UserDBModel;
+using ZenbeRia.Models.MemberInfo;
+using ZenbeRia.Models.UserDBModel;
+using UserDBModel = ZenbeRia.Models.UserDBModel;
 using Newtonsoft.Json;
 using System.Threading.Tasks;
 
@@ -57,7 +58,7 @@ namespace ZenbeRia.Controllers
             var request = Request.Headers;
             string DeviceID = string.Empty;
             string UserName = string.Empty;
-            string ApiInfo = "api/Collection";
+            string ApiInfo = "api/TeltazoAppCollection";
             if (request.Contains("DeviceID"))
             {
                 DeviceID = request.GetValues("DeviceID").First();
@@ -92,7 +93,7 @@ namespace ZenbeRia.Controllers
             catch (Exception ex)
             {
 
-                ActivityLog.SaveActivityLog(ref db, new ActivityLog(UserDBModel.ScreenAction.Get, DeviceID, UserName, ex.Message, ApiInfo, "", "".ToString()));
+                ActivityLog.SaveActivityLog(ref db, new ActivityLog(UserDBModel.ScreenAction.Post, DeviceID, UserName, ex.Message, ApiInfo, "", "".ToString()));
                 return Json(ex);
             }
 

@@ -31,4 +31,51 @@ namespace ZenbeRia.Models.UserDBModel
         public String Ip { get; set; }
         public String BranchCode { get; set; }
     }
+
+    public class UserInformation
+    {
+        public int Id { get; set; }
+    }
+
+    public class ActivityLog
+    {
+        public int Id { get; set; }
+        public DateTime ActivityDate { get; set; }
+        public string Action { get; set; }
+        public string DeviceID { get; set; }
+        public string UserName { get; set; }
+        public string Notice { get; set; }
+        public string ApiUrl { get; set; }
+        public string StatusCode { get; set; }
+        public string BranchUrl { get; set; }
+        public DateTime? ResDate { get; set; }
+
+        public ActivityLog()
+        {
+        }
+
+        public ActivityLog(string action, string deviceID, string userName, string notice, string apiUrl, string statusCode, string branchUrl)
+            : this(DateTime.Now, action, deviceID, userName, notice, apiUrl, statusCode, branchUrl, null)
+        {
+        }
+
+        public ActivityLog(DateTime activityDate, string action, string deviceID, string userName, string notice, string apiUrl, string statusCode, string branchUrl, DateTime? resDate)
+        {
+            ActivityDate = activityDate;
+            Action = action;
+            DeviceID = deviceID;
+            UserName = userName;
+            Notice = notice;
+            ApiUrl = apiUrl;
+            StatusCode = statusCode;
+            BranchUrl = branchUrl;
+            ResDate = resDate;
+        }
+
+        public static void SaveActivityLog(ref ApplicationDbContext db, ActivityLog log)
+        {
+            db.ActivityLog.Add(log);
+            db.SaveChanges();
+        }
+    }
 }

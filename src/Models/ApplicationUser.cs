@@ -1,0 +1,8 @@
+using Microsoft.AspNet.Identity.EntityFramework;
+
+namespace ZenbeRia.Models
+{
+    public class ApplicationUser : IdentityUser
+    {
+    }
+}
