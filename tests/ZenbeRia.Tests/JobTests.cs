@@ -5,8 +5,8 @@ using Xunit;
 
 namespace ZenbeRia.Tests;
 
-/// <summary>Jobs 1-7 and 9 of shared/JOBS.md, sent over HTTP to the service as the README starts it.</summary>
-public class RelayTests(ServiceFixture service) : IClassFixture<ServiceFixture>
+/// <summary>The jobs of shared/JOBS.md, sent over HTTP to the service as the README starts it.</summary>
+public class JobTests(ServiceFixture service) : IClassFixture<ServiceFixture>
 {
     readonly string device = Guid.NewGuid().ToString("N");
 
@@ -133,5 +133,19 @@ public class RelayTests(ServiceFixture service) : IClassFixture<ServiceFixture>
         Assert.Equal(HttpStatusCode.NoContent, put);
         Assert.Equal(HttpStatusCode.NoContent, delete);
         Assert.Equal(HttpStatusCode.Unauthorized, anonymous);
+    }
+
+    [Fact]
+    public async Task HelpPage_ListsEachApiAndShowsItsBodyModelAndSamples()
+    {
+        var (_, index) = await Send(HttpMethod.Get, "Help");
+        var (_, page) = await Send(HttpMethod.Get, "Help/Api/POST-api-MemberInfo");
+        var (missing, _) = await Send(HttpMethod.Get, "Help/Api/GET-api-Nothing");
+
+        Assert.Contains("<a href=\"/Help/Api/POST-api-MemberInfo\">POST api/MemberInfo</a>", index);
+        Assert.Contains("Model: MemberGetInfo", page);
+        Assert.Contains("<h3>application/json</h3>", page);
+        Assert.Contains(WebUtility.HtmlEncode("""{"UserId":null,"AreaCode":null,"BranchCode":null}"""), page);
+        Assert.Equal(HttpStatusCode.NotFound, missing);
     }
 }
