@@ -12,7 +12,7 @@ namespace ZenbeRia.Migrations
         
         public override void Down()
         {
-            DropPrimaryKey("dbo.ActivityLogs");
+            AddPrimaryKey("dbo.ActivityLogs", "Id");
         }
     }
 }
