@@ -6,6 +6,7 @@ using Microsoft.Owin.Security;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Web.Http;
@@ -60,7 +61,7 @@ namespace ZenbeRia.Controllers
 
                 ActivityLog.SaveActivityLog(ref db, new ActivityLog(UserDBModel.ScreenAction.Post, DeviceID, UserName, ex.Message, ApiInfo, "", "".ToString()));
                 db.SaveChanges();
-                return Json(ex);
+                return Content(HttpStatusCode.InternalServerError, ex, Configuration.Formatters.JsonFormatter);
             }
 
         }
@@ -102,7 +103,7 @@ namespace ZenbeRia.Controllers
 
                 ActivityLog.SaveActivityLog(ref db, new ActivityLog(UserDBModel.ScreenAction.Get, DeviceID, UserName, ex.Message, ApiInfo, "", "".ToString()));
                 db.SaveChanges();
-                return Json(ex);
+                return Content(HttpStatusCode.InternalServerError, ex, Configuration.Formatters.JsonFormatter);
             }
 
         }
@@ -146,7 +147,7 @@ namespace ZenbeRia.Controllers
 
                 ActivityLog.SaveActivityLog(ref db, new ActivityLog(UserDBModel.ScreenAction.Get, DeviceID, UserName, ex.Message, ApiInfo, "", "".ToString()));
 
-                return Json(ex);
+                return Content(HttpStatusCode.InternalServerError, ex, Configuration.Formatters.JsonFormatter);
             }
 
         }
@@ -197,7 +198,7 @@ namespace ZenbeRia.Controllers
 
                 ActivityLog.SaveActivityLog(ref db, new ActivityLog(UserDBModel.ScreenAction.Post, DeviceID, UserName, ex.Message, ApiInfo, "", "".ToString()));
 
-                return Json(ex);
+                return Content(HttpStatusCode.InternalServerError, ex, Configuration.Formatters.JsonFormatter);
             }
 
         }

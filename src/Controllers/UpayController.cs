@@ -6,6 +6,7 @@ using Microsoft.Owin.Security;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Web.Http;
@@ -27,13 +28,13 @@ namespace ZenbeRia.Controllers
         [Route("api/TeltazoUpay/{CustIDNO}")]
         public async Task<IHttpActionResult> Get([FromUri] string CustIDNO)
         {
-            string branchcode = CustIDNO.Substring(0, 3);
             DateTime reqDateTime = DateTime.Now;
             var request = Request.Headers;
            
 
             try
             {
+                string branchcode = CustIDNO.Substring(0, 3);
                 HttpClient client = new HttpClient();
                 RoutingInfo routingInfo = db.RoutingInfos.Where(s => s.BranchCode == branchcode).FirstOrDefault();
                 client.BaseAddress = new Uri("http://" + routingInfo.Ip + "/");
@@ -45,7 +46,8 @@ namespace ZenbeRia.Controllers
             }
             catch (Exception ex)
             {
-                return Json(ex);
+                ActivityLog.SaveActivityLog(ref db, new ActivityLog(UserDBModel.ScreenAction.Get, request.Contains("DeviceID") ? request.GetValues("DeviceID").First() : "", request.Contains("UserName") ? request.GetValues("UserName").First() : "", ex.Message, "api/TeltazoUpay", "", ""));
+                return Content(HttpStatusCode.InternalServerError, ex, Configuration.Formatters.JsonFormatter);
             }
 
         }
@@ -94,7 +96,7 @@ namespace ZenbeRia.Controllers
             {
 
                 ActivityLog.SaveActivityLog(ref db, new ActivityLog(UserDBModel.ScreenAction.Post, DeviceID, UserName, ex.Message, ApiInfo, "", "".ToString()));
-                return Json(ex);
+                return Content(HttpStatusCode.InternalServerError, ex, Configuration.Formatters.JsonFormatter);
             }
 
         }

@@ -107,16 +107,21 @@ public class JobTests(ServiceFixture service) : IClassFixture<ServiceFixture>
     [Fact]
     public async Task Failures_ComeBackAsTheExceptionAndAreLogged()
     {
-        var unknown = await PostJson("api/MemberInfo", Member("A1", ServiceFixture.UnknownBranch));
-        var silent = await PostJson("api/TeltazoAppCollection",
+        var (unknownStatus, unknownBody) = await Send(HttpMethod.Post, "api/MemberInfo", Member("A1", ServiceFixture.UnknownBranch));
+        var (silentStatus, silentBody) = await Send(HttpMethod.Post, "api/TeltazoAppCollection",
             Items("S-" + device, "A1", "1010001", ServiceFixture.SilentBranch));
+        var (lookupStatus, lookupBody) = await Send(HttpMethod.Get, "api/TeltazoUpay/" + ServiceFixture.UnknownBranch + "0001");
+        JsonElement unknown = JsonDocument.Parse(unknownBody).RootElement, silent = JsonDocument.Parse(silentBody).RootElement,
+            lookup = JsonDocument.Parse(lookupBody).RootElement;
 
+        Assert.All([unknownStatus, silentStatus, lookupStatus], status => Assert.Equal(HttpStatusCode.InternalServerError, status));
         Assert.Equal("System.NullReferenceException", unknown.GetProperty("ClassName").GetString());
         Assert.Contains("HttpRequestException", silent.GetProperty("ClassName").GetString());
         string[] expected =
         [
             $"Post|collector7|{unknown.GetProperty("Message").GetString()}|MemberInfo||",
             $"Post|collector7|{silent.GetProperty("Message").GetString()}|api/TeltazoAppCollection||",
+            $"Get|collector7|{lookup.GetProperty("Message").GetString()}|api/TeltazoUpay||",
         ];
         Assert.Equal(expected, service.LogRows(device));
     }
