@@ -100,5 +100,14 @@ namespace ZenbeRia.Controllers
             }
 
         }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                db.Dispose();
+            }
+            base.Dispose(disposing);
+        }
     }
 }

@@ -43,5 +43,14 @@ namespace ZenbeRia.Controllers
         public void Delete(int id)
         {
         }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                db.Dispose();
+            }
+            base.Dispose(disposing);
+        }
     }
 }
