@@ -59,7 +59,7 @@ namespace ZenbeRia.Controllers
             catch (Exception ex)
             {
 
-                ActivityLog.SaveActivityLog(ref db, new ActivityLog(UserDBModel.ScreenAction.Post, DeviceID, UserName, ex.Message, ApiInfo, "", "".ToString()));
+                ActivityLog.SaveActivityLog(ref db, new ActivityLog(UserDBModel.ScreenAction.Post, DeviceID, UserName, ex.Message, ApiInfo, "", ""));
                 db.SaveChanges();
                 return Content(HttpStatusCode.InternalServerError, ex, Configuration.Formatters.JsonFormatter);
             }
@@ -101,7 +101,7 @@ namespace ZenbeRia.Controllers
             catch (Exception ex)
             {
 
-                ActivityLog.SaveActivityLog(ref db, new ActivityLog(UserDBModel.ScreenAction.Get, DeviceID, UserName, ex.Message, ApiInfo, "", "".ToString()));
+                ActivityLog.SaveActivityLog(ref db, new ActivityLog(UserDBModel.ScreenAction.Get, DeviceID, UserName, ex.Message, ApiInfo, "", ""));
                 db.SaveChanges();
                 return Content(HttpStatusCode.InternalServerError, ex, Configuration.Formatters.JsonFormatter);
             }
@@ -145,7 +145,7 @@ namespace ZenbeRia.Controllers
             catch (Exception ex)
             {
 
-                ActivityLog.SaveActivityLog(ref db, new ActivityLog(UserDBModel.ScreenAction.Get, DeviceID, UserName, ex.Message, ApiInfo, "", "".ToString()));
+                ActivityLog.SaveActivityLog(ref db, new ActivityLog(UserDBModel.ScreenAction.Get, DeviceID, UserName, ex.Message, ApiInfo, "", ""));
 
                 return Content(HttpStatusCode.InternalServerError, ex, Configuration.Formatters.JsonFormatter);
             }
@@ -196,7 +196,7 @@ namespace ZenbeRia.Controllers
             catch (Exception ex)
             {
 
-                ActivityLog.SaveActivityLog(ref db, new ActivityLog(UserDBModel.ScreenAction.Post, DeviceID, UserName, ex.Message, ApiInfo, "", "".ToString()));
+                ActivityLog.SaveActivityLog(ref db, new ActivityLog(UserDBModel.ScreenAction.Post, DeviceID, UserName, ex.Message, ApiInfo, "", ""));
 
                 return Content(HttpStatusCode.InternalServerError, ex, Configuration.Formatters.JsonFormatter);
             }

@@ -95,7 +95,7 @@ namespace ZenbeRia.Controllers
             catch (Exception ex)
             {
 
-                ActivityLog.SaveActivityLog(ref db, new ActivityLog(UserDBModel.ScreenAction.Post, DeviceID, UserName, ex.Message, ApiInfo, "", "".ToString()));
+                ActivityLog.SaveActivityLog(ref db, new ActivityLog(UserDBModel.ScreenAction.Post, DeviceID, UserName, ex.Message, ApiInfo, "", ""));
                 return Content(HttpStatusCode.InternalServerError, ex, Configuration.Formatters.JsonFormatter);
             }
 
